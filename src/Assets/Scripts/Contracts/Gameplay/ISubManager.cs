@@ -1,0 +1,10 @@
+namespace PinAway
+{
+	public interface ISubManager
+	{
+		void Initialize(IGameContext gameContext);
+		void PostInitialize();
+		
+		void UpdateManager();
+	}
+}

@@ -1,0 +1,9 @@
+using PinAway.Audio;
+
+namespace PinAway.Audio
+{
+	public interface IAudioService : IService
+	{
+		void PlaySound(AudioClipData clipData);
+	}
+}

@@ -1,0 +1,7 @@
+namespace PinAway.Enemies
+{
+	public enum EnemyType
+	{
+		SimplePin
+	}
+}

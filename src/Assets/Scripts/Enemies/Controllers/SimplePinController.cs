@@ -1,0 +1,7 @@
+namespace PinAway.Enemies.Controllers
+{
+	public class SimplePinController : EnemyController
+	{
+		protected override EnemyType EnemyType => Enemies.EnemyType.SimplePin;
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace PinAway.Audio
+{
+	public class UiAudioDispatcher : MonoBehaviour, IPointerEnterHandler, IPointerClickHandler
+	{
+		[SerializeField] private AudioClipData hoverClip;
+		[SerializeField] private AudioClipData clickClip;
+		
+		private IAudioService audioService;
+		
+		private void Start()
+		{
+			audioService = ApplicationContext.Services.GetService<AudioService>();
+		}
+
+		public void OnPointerEnter(PointerEventData eventData)
+		{
+			if (hoverClip)
+			{
+				audioService.PlaySound(hoverClip);
+			}
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (clickClip)
+			{
+				audioService.PlaySound(clickClip);
+			}
+		}
+	}
+}

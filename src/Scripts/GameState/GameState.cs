@@ -1,0 +1,9 @@
+using System;
+
+namespace PinAway.GameState
+{
+    [Serializable]
+    public class GameState
+    {
+    }
+}
