@@ -1,0 +1,6 @@
+namespace PinAway
+{
+	public interface IGameplayManager
+	{
+	}
+}
