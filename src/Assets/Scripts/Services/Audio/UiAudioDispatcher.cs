@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -10,8 +11,9 @@ namespace PinAway.Audio
 		
 		private IAudioService audioService;
 		
-		private void Start()
+		private IEnumerator Start()
 		{
+			yield return new WaitUntil(() => ApplicationContext.Services.TryGetService(out AudioService _));
 			audioService = ApplicationContext.Services.GetService<AudioService>();
 		}
 
