@@ -41,6 +41,7 @@ namespace PinAway
             Object.Destroy(loadingScreen.gameObject);
             var sceneOperation = SceneManager.LoadSceneAsync(0);
             sceneOperation.completed += _ => GameplayManager.ToggleCursor(true);
+            sceneOperation.completed += _ => Time.timeScale = 1f;
         }
 
         static async Task LoadGameData()
