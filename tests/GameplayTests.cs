@@ -37,7 +37,7 @@ namespace PinAway.Tests
             Assert.InRange(BallX(lines[6]) - BallX(lines[7]), 2.5f, 3.1f);
             Assert.Equal(0, BallZ(lines[7]));
             Assert.Equal(BallX(lines[9]), BallX(lines[10]));
-            Assert.Contains("sounds: none", lines[10]);
+            Assert.DoesNotContain("Rolling", lines[10]);
         }
 
         [Fact]
@@ -48,6 +48,16 @@ namespace PinAway.Tests
             var pins = lines.Skip(5).Select(PinShown).ToArray();
             Assert.Equal(3, pins.Distinct().Count());
             Assert.All(lines.Skip(5), line => Assert.Contains("does not see the ball", line));
+        }
+
+        [Fact]
+        public void APatrollingPinPlaysItsWalkingSoundWhileItWalks()
+        {
+            var lines = Play(ToGameplay.Concat(Enumerable.Repeat("wait 0.5", 8)).ToArray()).Skip(4).ToArray();
+            var walks = lines.Zip(lines.Skip(1), (before, after) => (PinShown(before) != PinShown(after), after.Contains("Pin walking")));
+
+            Assert.Contains((true, true), walks);
+            Assert.Contains((false, false), walks);
         }
 
         [Fact]

@@ -61,6 +61,7 @@ namespace PinAway.Enemies
 			}
 			else 
 				isMoving = false;
+			PlaySounds();
 			
 			if (seesPlayer)
 			{
