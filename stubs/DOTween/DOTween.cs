@@ -32,7 +32,7 @@ namespace DG.Tweening
 
         internal virtual void Rewind() { }
 
-        public void Kill(bool complete = false) => killed = true;
+        public void Kill() => killed = true;
 
         // Each cycle waits the delay, then plays; a cycle of no length plays at most once a frame.
         internal void Advance(float dt)

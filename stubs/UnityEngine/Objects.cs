@@ -41,8 +41,8 @@ namespace UnityEngine
             });
         }
 
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
-            StandIn.components.Where(c => includeInactive || c.gameObject.activeInHierarchy).OfType<T>().ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            StandIn.components.Where(c => c.gameObject.activeInHierarchy).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
