@@ -17,6 +17,8 @@ namespace PinAway.Tests
         public static readonly string[] ToHidingPlace = ToGameplay.Concat(new[] { "move 0 -1", "wait 1.2", "move 0 0", "wait 3" }).ToArray();
         public static readonly string[] IntoSight = ToHidingPlace.Concat(new[] { "move 1 0", "wait 1.2", "move 0 0", "wait 1" }).ToArray();
 
+        public static string Log { get; private set; }
+
         public static string[] Play(params string[] commands) => PlayFrom(0, commands);
 
         public static string[] PlayFrom(int scene, params string[] commands)
@@ -30,7 +32,7 @@ namespace PinAway.Tests
             var log = process.StandardError.ReadToEndAsync();
             var lines = process.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries);
             process.WaitForExit();
-            log.Wait();
+            Log = log.Result;
             return lines;
         }
 

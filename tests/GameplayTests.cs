@@ -58,6 +58,7 @@ namespace PinAway.Tests
 
             Assert.Contains((true, true), walks);
             Assert.Contains((false, false), walks);
+            Assert.Contains(lines, line => line.Contains("Pin walking, Pin hit"));
         }
 
         [Fact]
@@ -79,13 +80,15 @@ namespace PinAway.Tests
         [Fact]
         public void AtNoHealthTheDeathViewStopsTimeAndConfirmGoesBackToTheMenu()
         {
-            var lines = Play(IntoSight.Concat(new[] { "wait 10", "press space", "wait 0.1" }).ToArray());
+            var lines = Play(IntoSight.Concat(new[] { "wait 10", "press escape", "wait 0.1", "press escape", "wait 0.1", "press space", "wait 0.1" }).ToArray());
 
             Assert.Contains("timeScale 0", lines[13]);
             Assert.Contains("Death sound", lines[13]);
             Assert.Contains("health 0 slider 0.00", lines[13]);
             Assert.Contains("open views: Death", lines[13]);
-            Assert.Contains("scene 0 | timeScale 1", lines[15]);
+            Assert.Contains("timeScale 0 | cursor hidden Locked", lines[17]);
+            Assert.Contains("open views: Death |", lines[17]);
+            Assert.Contains("scene 0 | timeScale 1", lines[19]);
         }
 
         [Fact]
@@ -127,6 +130,7 @@ namespace PinAway.Tests
             Assert.Matches("loading screen, ball turned [1-9]", lines[11]);
             Assert.Contains("scene 1 | timeScale 1 | cursor hidden Locked", lines[12]);
             Assert.InRange(BallX(lines[14]), 1, 2);
+            Assert.DoesNotContain("TextMeshProUGUI", Log);
         }
     }
 }

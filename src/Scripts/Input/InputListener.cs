@@ -44,6 +44,7 @@ namespace PinAway.Input
         public event Action<Vector2> OnMove;
         public InputListener()
         {
+            instance?.GameplayInputActions.Disable();
             GameplayInputActions = new GameplayInputActions();
             GameplayInputActions.Enable();
 

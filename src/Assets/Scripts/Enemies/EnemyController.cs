@@ -13,6 +13,7 @@ namespace PinAway.Enemies
 		[SerializeField] private AudioSource hit;
 		private bool isMoving;
 		private bool once;
+		private bool hitOnce;
 		
 		[Header("FOV")]
 		[SerializeField] private GameObject fovMeshObject;
@@ -104,16 +105,16 @@ namespace PinAway.Enemies
 
 			if (isWalking)
 			{
-				if (!once)
+				if (!hitOnce)
 				{
 					hit.Play();
-					once = true; 
+					hitOnce = true; 
 				}
 			}
 			else
             {
                 hit.Stop();
-                once = false; 
+                hitOnce = false; 
             }
 		}
 

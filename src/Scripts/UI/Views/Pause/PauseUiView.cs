@@ -19,7 +19,7 @@ namespace PinAway.UI.Views.Pause
             {
                 if (IsOpen && gameContext.InputListener.CurrentGameplayActions.name == "UI")
                     Close();
-                else
+                else if (Time.timeScale > 0f)
                     Open();
             };
         
