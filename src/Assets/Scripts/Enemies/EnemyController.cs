@@ -247,8 +247,8 @@ namespace PinAway.Enemies
 		
 		private Vector3 GetRandomPointInRange(Vector3 origin, float radius)
 		{
-			var object_velocity = origin + (UnityEngine.Random.insideUnitSphere * radius);
-			NavMesh.SamplePosition(object_velocity, out var hit, radius, NavMesh.AllAreas);
+			var randomPoint = origin + (UnityEngine.Random.insideUnitSphere * radius);
+			NavMesh.SamplePosition(randomPoint, out var hit, radius, NavMesh.AllAreas);
 			return hit.position;
 		}
 		

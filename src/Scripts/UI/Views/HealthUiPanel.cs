@@ -13,7 +13,7 @@ namespace PinAway.UI.Views.HealthView
             gameContext.PlayerController.HealthController.OnHealthChanged += HealthController_OnHealthChanged;
         }
 
-        void HealthController_OnHealthChanged(int damageTaken)
+        void HealthController_OnHealthChanged(int currentHealth)
         {
             var max = gameContext.PlayerController.HealthController.MaxHealth;
             var current = gameContext.PlayerController.HealthController.CurrentHealth;

@@ -15,16 +15,16 @@ namespace PinAway.UI.Views.Death
         public override void PostInitialize()
         {
             gameContext.PlayerController.HealthController.OnDeath += Open;
-            gameContext.InputListener.OnConfirm += InputListener_OnCancel;
+            gameContext.InputListener.OnConfirm += InputListener_OnConfirm;
         }
 
-        void InputListener_OnCancel()
+        void InputListener_OnConfirm()
         {
             if (IsOpen == false)
                 return;
             
             MainApplication.LoadMainMenuScene();
-            gameContext.InputListener.OnConfirm -= InputListener_OnCancel;
+            gameContext.InputListener.OnConfirm -= InputListener_OnConfirm;
         }
 
         public override void Open()
