@@ -29,7 +29,7 @@ namespace PinAway
 
         private static async Task LoadEnemiesData()
         {
-            var data = Addressables.LoadAssetsAsync<EnemyData>("Enemies", null);
+            var data = Addressables.LoadAssetsAsync<EnemyData>(AddressablesConstants.Labels.Enemies, null);
 
             Dictionary<EnemyType, EnemyData> enemiesData = new Dictionary<EnemyType, EnemyData>();
 
@@ -43,7 +43,7 @@ namespace PinAway
 
         private static async Task LoadServices()
         {
-            var audioService = (await Addressables.InstantiateAsync("@AudioService").Task.ConfigureAwait(true))
+            var audioService = (await Addressables.InstantiateAsync(AddressablesConstants.Paths.AudioService).Task.ConfigureAwait(true))
                 .GetComponent<AudioService>();
             Services.Register(audioService);
         }

@@ -10,7 +10,7 @@ namespace PinAway
 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.gameObject.CompareTag("Player"))
+            if (other.gameObject.CompareTag(Tags.Player))
             {
                 isWinning = true;
                 winPanel.SetActive(true);

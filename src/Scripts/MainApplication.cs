@@ -25,21 +25,21 @@ namespace PinAway
         public static async void LoadGameplayScene()
         {
             if (!loadingScreen)
-                loadingScreen = (await Addressables.InstantiateAsync("@LoadingScreen").Task.ConfigureAwait(true)).GetComponent<LoadingScreenController>();
+                loadingScreen = (await Addressables.InstantiateAsync(AddressablesConstants.Paths.LoadingScreen).Task.ConfigureAwait(true)).GetComponent<LoadingScreenController>();
 
             await LoadGameData();
         
             Object.Destroy(loadingScreen.gameObject);
-            SceneManager.LoadSceneAsync(1);
+            SceneManager.LoadSceneAsync(ScenesConstants.Gameplay);
         }
 
         public static async void LoadMainMenuScene()
         {
             if (!loadingScreen)
-                loadingScreen = (await Addressables.InstantiateAsync("@LoadingScreen").Task.ConfigureAwait(true)).GetComponent<LoadingScreenController>();
+                loadingScreen = (await Addressables.InstantiateAsync(AddressablesConstants.Paths.LoadingScreen).Task.ConfigureAwait(true)).GetComponent<LoadingScreenController>();
             
             Object.Destroy(loadingScreen.gameObject);
-            var sceneOperation = SceneManager.LoadSceneAsync(0);
+            var sceneOperation = SceneManager.LoadSceneAsync(ScenesConstants.MainMenu);
             sceneOperation.completed += _ => GameplayManager.ToggleCursor(true);
             sceneOperation.completed += _ => Time.timeScale = 1f;
         }

@@ -17,7 +17,7 @@ namespace PinAway.UI.Views.Pause
         {
             gameContext.InputListener.OnCancel += () =>
             {
-                if (IsOpen && gameContext.InputListener.CurrentGameplayActions.name == "UI")
+                if (IsOpen && gameContext.InputListener.CurrentGameplayActions.name == Input.InputListener.UIActionsName)
                     Close();
                 else if (Time.timeScale > 0f)
                     Open();
