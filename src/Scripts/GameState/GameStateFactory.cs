@@ -31,8 +31,7 @@ namespace PinAway.GameState
 			
 			try
 			{
-				var save = JsonUtility.FromJson<GameState>(File.ReadAllText(filePath));
-				return save;
+				return JsonUtility.FromJson<GameState>(File.ReadAllText(filePath));
 			}
 			catch (System.Exception e)
 			{
